@@ -52,6 +52,7 @@ public class GameManager : MonoBehaviour {
 		if((t.Hour >= 18) ||((t.Hour >= 0) && (t.Hour <= 6))){
 			b_nightMode = true;
 			GameObject go = GameObject.Find("mainBG");
+			go.GetComponent<Image>().sprite = nightBg;
 
 		}
 		// Read before the duplicate check, so a copy that is about to be destroyed also loads this
@@ -84,11 +85,11 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Thresholds are exclusive: 150 or more reports the 200-run achievement, 100 to 149 the 100,
+	/// Thresholds are exclusive: 200 or more reports the 200-run achievement, 100 to 199 the 100,
 	/// 50 to 99 the 50; only the highest band is reported.
 	/// </summary>
 	public void ACH_SingleWicketScore(int score){
-		if (score > 149) {
+		if (score > 199) {
 			ThirdParties.i.ReportAchievements ("ACHIEVEMENT_ID_INDIVIDUAL_200", "Individual 200 runs",100);
 		} else if(score > 99){
 			ThirdParties.i.ReportAchievements ("ACHIEVEMENT_ID_INDIVIDUAL_100", "Individual 100 runs",40);
@@ -175,17 +176,14 @@ public class GameManager : MonoBehaviour {
                                 	Application.LoadLevel("IntroScene");
                                 }
 			}else if(Application.loadedLevelName == "IntroScene"){
-			// The full-screen ad is hidden, and the checks below still run in the same key press.
 			if(b_isFullScreenOn){
 				b_isFullScreenOn = false;
 				FullScreenAd._instance.HideAdds();
-				}
-
-				if(b_isLeaderboardOn){
+				}else if(b_isLeaderboardOn){
 				LeaderboardData._obj.HideLeaderboard();
 				}else if (ButtonHandler._obj.b_isMoreGamesOn) {
    				     ButtonHandler._obj.HideScrollView();
-    				} else if(b_editName){
+    				} else if(m_isEnterNameOn){
 				ButtonHandler._obj.HideEditName();
 				}else{
 				if(ThirdParties.i.b_isInterstitialLoaded){

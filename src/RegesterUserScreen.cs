@@ -116,6 +116,7 @@ public class RegesterUserScreen : MonoBehaviour {
 			
 			EditButn.SetActive(true);
 			WelcomeText.SetActive(true);
+			WelcomeText.GetComponent<Text>().text="Welcome "+_name;
 		}
 	}
 
@@ -329,7 +330,7 @@ public class RegesterUserScreen : MonoBehaviour {
 		
 		JSONObject jsonString = new JSONObject();
 		jsonString.AddField("uid", m_uID);
-		jsonString.AddField("pName", m_userName);
+		jsonString.AddField("pName", GameManager._obj.m_userName);
 		
 		Debug.Log(filterStr+"jsonString--------register  : "+jsonString.ToString());
 		
