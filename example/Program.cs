@@ -37,7 +37,8 @@ static void Show(Transform t, string indent) {
 	Text text = g.GetComponent<Text>();
 	Sprite sprite = g.GetComponent<Image>()?.sprite ?? g.GetComponent<SpriteRenderer>()?.sprite;
 	Console.WriteLine(indent + g.name + (g.activeSelf ? " active" : " inactive") + " scale " + t.localScale
-		+ (t is RectTransform r ? " pos " + r.anchoredPosition : "")
-		+ (text != null ? " text \"" + text.text + "\"" : "") + (sprite != null ? " sprite " + sprite.name : ""));
+		+ (t is RectTransform r ? " pos " + r.anchoredPosition : " position " + t.position)
+		+ (text != null ? " text \"" + text.text + "\"" : "") + (sprite != null ? " sprite " + sprite.name : "")
+		+ (g.GetComponent<AudioSource>()?.mute == true ? " muted" : ""));
 	for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
 }

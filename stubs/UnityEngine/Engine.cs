@@ -229,7 +229,14 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float timeScale = 1f, deltaTime, time;
+		static float scale = 1f;
+		public static float deltaTime, time;
+
+		// A change of pace prints a line, so that a pause shows.
+		public static float timeScale {
+			get => scale;
+			set { if (value != scale) Runner.Print("[engine] timeScale " + value); scale = value; }
+		}
 	}
 
 	public enum KeyCode { Escape }
