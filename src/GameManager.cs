@@ -244,6 +244,7 @@ public class GameManager : MonoBehaviour {
 	public void ShowPreloader(string _title, string msg){
 		EtceteraAndroid.hideProgressDialog ();
 		EtceteraAndroid.showProgressDialog (_title, msg);
+		CancelInvoke ("HidePreloader");
 		Invoke ("HidePreloader", 15f);
 	}
 

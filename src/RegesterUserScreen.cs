@@ -56,7 +56,7 @@ public class RegesterUserScreen : MonoBehaviour {
 				}
 			}
 
-			if(ThirdParties.i.IsInternetAvailable())
+			else if(ThirdParties.i.IsInternetAvailable())
 			{
 				if(PlayerPrefs.GetInt("P_REGISTEREDUSER")==0 && PlayerPrefs.GetString("m_pname").Length>2)
 				{
@@ -92,7 +92,7 @@ public class RegesterUserScreen : MonoBehaviour {
 						BadWords.Add((string)jd["Badwords"][i]);
 					}
 					
-					if(addNaughtyWords.IndexOf((string)jd["Naughtywords"][i])==-1)
+					if(addNaughtyWords.Count<BadWords.Count)
 					{
 						addNaughtyWords.Add((string)jd["Naughtywords"][i]);
 					}
@@ -160,7 +160,7 @@ public class RegesterUserScreen : MonoBehaviour {
 					if(_text[j]==' ' || _text[j]=='\t')
 					{
 						counter++;
-						_text.Remove(j);
+						_text=_text.Remove(j--,1);
 						Debug.Log("*************Spacecccc****************** :  "+counter);
 					}
 					else
@@ -184,7 +184,7 @@ public class RegesterUserScreen : MonoBehaviour {
 			if(_text[j]==' ' || _text[j]=='\t')
 			{
 				counterNew++;
-				_text.Remove(j);
+				_text=_text.Remove(j--,1);
 				Debug.Log("*************Spacecccc****************** :  "+counterNew);
 			}
 			else
@@ -288,7 +288,7 @@ public class RegesterUserScreen : MonoBehaviour {
 		string m_hash_key = GetHashKey(GameManager._obj.GAME_SCORE_NEW,PlayerPrefs.GetString("m_key"));		
 		string m_did=PlayerPrefs.GetString("m_did");
 		string m_name=PlayerPrefs.GetString("m_pname");
-		string m_score="0";
+		string m_score=GameManager._obj.GAME_SCORE_NEW.ToString();
 		string m_balls="0";
 		
 		Debug.Log("hash  :  "+m_hash_key);

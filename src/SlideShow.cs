@@ -7,7 +7,7 @@ public class SlideShow : MonoBehaviour
 	public GameObject currentObj;
 	GameObject nextObj;
 	bool b_delay = false;
-	bool b_playForward = true;
+	bool b_playForward = false;
 	int index = 0; 
 	int max; 
     void Start()

@@ -116,7 +116,7 @@ public class IntroSceneTests : GameTest {
 		Load("IntroScene");
 		GameObject slide = GameObject.Find("Slide");
 		SpriteRenderer shown = slide.GetComponent<SpriteRenderer>();
-		Runner.Run(1.2f);
+		Runner.Run(0.7f);
 		string first = shown.sprite.name;
 		Runner.Run(3.5f);
 		Assert.Equal(0, slide.transform.position.x);

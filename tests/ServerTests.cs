@@ -31,6 +31,7 @@ public class ServerTests : GameTest {
 	[InlineData(true, "my damn team", "my dame team")]
 	[InlineData(false, "my damn team", "my damn team")]
 	[InlineData(true, "you suck", "you rock")]
+	[InlineData(true, "my idiot team", "my fool team")]
 	[InlineData(true, "   sachin", "???")]
 	public void NameTakesTheServersAndTheBuiltInBadWordsPairedWordAndLeadingBlanksGiveQuestionMarks(bool serverUp, string typed, string saved) {
 		if (!serverUp) ServerDown();

@@ -132,6 +132,7 @@ namespace UnityEngine {
 
 		// Game time: it waits while Time.timeScale is 0.
 		public void Invoke(string methodName, float time) => Runner.invokes.Add((this, methodName, Time.time + time));
+		public void CancelInvoke(string methodName) => Runner.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		public void StartCoroutine(IEnumerator routine) => Runner.Step(this, routine);
 	}
 
