@@ -15,7 +15,7 @@ public class IPLHistory : MonoBehaviour {
 
     private string season;
     private string winner;
-    private string runerup;
+    private string runnerup;
     private string date;
     private string result;
 
@@ -52,12 +52,12 @@ public class IPLHistory : MonoBehaviour {
                 {
                     season = jd["winners"][i]["season"];
                     winner = jd["winners"][i]["winner"];
-                    runerup = jd["winners"][i]["runnerup"];
+                    runnerup = jd["winners"][i]["runnerup"];
                     // The date column is filled from the season field.
                     date = jd["winners"][i]["season"];
                     result = jd["winners"][i]["result"];
 
-                    ThirdParties.i.iplHistoryData.Add(new ThirdParties.IPLHistoryData() { season = season, winner = winner, runerup = runerup, date = date, result = result });
+                    ThirdParties.i.iplHistoryData.Add(new ThirdParties.IPLHistoryData() { season = season, winner = winner, runnerup = runnerup, date = date, result = result });
                 }
                 SetHistoryData();
             }
@@ -73,11 +73,11 @@ public class IPLHistory : MonoBehaviour {
                 {
                     season = jd["winners"][i]["season"];
                     winner = jd["winners"][i]["winner"];
-                    runerup = jd["winners"][i]["runnerup"];
+                    runnerup = jd["winners"][i]["runnerup"];
                     date = jd["winners"][i]["season"];
                     result = jd["winners"][i]["result"];
 
-                    ThirdParties.i.iplHistoryData.Add(new ThirdParties.IPLHistoryData() { season = season, winner = winner, runerup = runerup, date = date, result = result });
+                    ThirdParties.i.iplHistoryData.Add(new ThirdParties.IPLHistoryData() { season = season, winner = winner, runnerup = runnerup, date = date, result = result });
                 }
                 SetHistoryData();
             }
@@ -105,7 +105,7 @@ public class IPLHistory : MonoBehaviour {
             // Each strip prefab must have its winner, runner-up, date and result Text children in
             // that order.
             go.transform.GetChild(0).GetComponent<Text>().text = ThirdParties.i.iplHistoryData[i].winner;
-            go.transform.GetChild(1).GetComponent<Text>().text = ThirdParties.i.iplHistoryData[i].runerup;
+            go.transform.GetChild(1).GetComponent<Text>().text = ThirdParties.i.iplHistoryData[i].runnerup;
             go.transform.GetChild(2).GetComponent<Text>().text = ThirdParties.i.iplHistoryData[i].date;
             go.transform.GetChild(3).GetComponent<Text>().text = ThirdParties.i.iplHistoryData[i].result;
         }

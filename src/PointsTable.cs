@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class PointsTable : MonoBehaviour {
 	
 		
-	private string name = string.Empty;
+	private string teamName = string.Empty;
 	private string match = string.Empty; 
 	private string won = string.Empty;
 	private string lost = string.Empty;
@@ -43,19 +43,19 @@ public class PointsTable : MonoBehaviour {
 		Debug.Log("*******points table success***********" + request.text.ToString()); 
 		JSONNode jd = JSON.Parse(request.text); 
 		// Each element becomes one row, in the order the response lists them. Missing keys are
-		// cast to strings and are not checked.
+		// converted to strings and are not checked.
 		for(int i=0; i<jd.Count; i++)
 			{   
-				name = (string)jd[i]["TeamName"];
-				match = (string)jd[i]["Match"];  
-				won = (string)jd[i]["Won"];  
-				lost = (string)jd[i]["Lost"] ; 
-				tied = (string)jd[i]["Tied"] ;
-				nr = (string)jd[i]["NoResult"] ; 
-				points = (string)jd[i]["Points"] ; 
-				runrate = (string)jd[i]["RunRate"] ;  
+				teamName = jd[i]["TeamName"];
+				match = jd[i]["Match"];  
+				won = jd[i]["Won"];  
+				lost = jd[i]["Lost"] ; 
+				tied = jd[i]["Tied"] ;
+				nr = jd[i]["NoResult"] ; 
+				points = jd[i]["Points"] ; 
+				runrate = jd[i]["RunRate"] ;  
 				
-				ThirdParties.i.iplPointsTable.Add(new ThirdParties.IPLPointsTable{ TeameName = name ,Match = match, Won = won , Lost = lost, Tied = tied, NoResult = nr , Points = points , RunRate =runrate });
+				ThirdParties.i.iplPointsTable.Add(new ThirdParties.IPLPointsTable{ TeamName = teamName ,Match = match, Won = won , Lost = lost, Tied = tied, NoResult = nr , Points = points , RunRate =runrate });
 			}
 			// Strips are filled only after a successful parse, never on the error path.
 			SetPointsTableData();
@@ -69,7 +69,7 @@ public class PointsTable : MonoBehaviour {
 			for(int i = 0 ; i < 8 ;  i++){ 
 				// The first column shows the position counting from one, so index 0 shows 1.
 				StripArray[i].transform.GetChild(0).GetComponent<Text>().text = (i+1).ToString(); 
-				StripArray[i].transform.GetChild(1).GetComponent<Text>().text = ThirdParties.i.iplPointsTable[i].TeameName; 
+				StripArray[i].transform.GetChild(1).GetComponent<Text>().text = ThirdParties.i.iplPointsTable[i].TeamName; 
 				StripArray[i].transform.GetChild(2).GetComponent<Text>().text = ThirdParties.i.iplPointsTable[i].Match; 
 				StripArray[i].transform.GetChild(3).GetComponent<Text>().text = ThirdParties.i.iplPointsTable[i].Won; 
 				StripArray[i].transform.GetChild(4).GetComponent<Text>().text = ThirdParties.i.iplPointsTable[i].Lost ;

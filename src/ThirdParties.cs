@@ -39,13 +39,13 @@ public class ThirdParties : MonoBehaviour {
 	public class IPLHistoryData {
 		public string season;
 		public string winner;
-		public string runerup;
+		public string runnerup;
 		public string date;
 		public string result;
 	}
 
 	public class IPLPointsTable {
-		public string TeameName;
+		public string TeamName;
 		public string Match;
 		public string Won;
 		public string Lost;
