@@ -10,31 +10,31 @@ public class GameOver : MonoBehaviour {
 	public GameObject soundContainer;
 	void Awake(){
 
-		int i = GameManager._obj.GAME_SCORE;
+		int gameScore = GameManager._obj.GAME_SCORE;
 		string score = "0";
 		// Bands are closed on top, e.g. 10 gives "0-10" and 11 gives "11-25"; a score of 0 or
 		// below stays "0".
-		if (i > 0 && GameManager._obj.GAME_SCORE <= 10) {
+		if (gameScore > 0 && gameScore <= 10) {
 			score = "0-10";
-		}else if(i > 10 && GameManager._obj.GAME_SCORE <= 25){
+		}else if(gameScore > 10 && gameScore <= 25){
 			score = "11-25";
-		}else if(i > 25 && GameManager._obj.GAME_SCORE <= 50){
+		}else if(gameScore > 25 && gameScore <= 50){
 			score = "26-50";
-		}else if(i > 50 && GameManager._obj.GAME_SCORE <= 100){
+		}else if(gameScore > 50 && gameScore <= 100){
 			score = "51-100";
-		}else if(i > 100 && GameManager._obj.GAME_SCORE <= 250){
+		}else if(gameScore > 100 && gameScore <= 250){
 			score = "101-250";
-		}else if(i > 250 && GameManager._obj.GAME_SCORE <= 500){
+		}else if(gameScore > 250 && gameScore <= 500){
 			score = "251-500";
-		}else if(i > 500 && GameManager._obj.GAME_SCORE <= 1000){
+		}else if(gameScore > 500 && gameScore <= 1000){
 			score = "501-1000";
-		}else if(i > 1000 && GameManager._obj.GAME_SCORE <= 2500){
+		}else if(gameScore > 1000 && gameScore <= 2500){
 			score = "1001-2500";
-		}else if(i > 2500 && GameManager._obj.GAME_SCORE <= 5000){
+		}else if(gameScore > 2500 && gameScore <= 5000){
 			score = "2501-5000";
-		}else if(i > 5000 && GameManager._obj.GAME_SCORE <= 10000){
+		}else if(gameScore > 5000 && gameScore <= 10000){
 			score = "5001-10000";
-		}else if(i > 10000){
+		}else if(gameScore > 10000){
 			score = "Master Blaster!";
 		}
 
@@ -89,8 +89,7 @@ public class GameOver : MonoBehaviour {
 	/// </summary>
 	int GetStarCount(){
 
-		int score = 0;
-		score = GameManager._obj.GAME_SCORE;
+		int score = GameManager._obj.GAME_SCORE;
 
 		int wickets = GameManager._obj.WICKETS_SELECTED;
 		// A wicket count other than 1, 3 or 5 leaves this all-zero array, so any score of 1 or

@@ -87,14 +87,14 @@ public class RegesterUserScreen : MonoBehaviour {
 				
 				for(int i=0;i<jd["Badwords"].Count;i++)
 				{
-					if(BadWords.IndexOf((string)jd["Badwords"][i])==-1)
+					if(BadWords.IndexOf(jd["Badwords"][i])==-1)
 					{
-						BadWords.Add((string)jd["Badwords"][i]);
+						BadWords.Add(jd["Badwords"][i]);
 					}
 					
 					if(addNaughtyWords.Count<BadWords.Count)
 					{
-						addNaughtyWords.Add((string)jd["Naughtywords"][i]);
+						addNaughtyWords.Add(jd["Naughtywords"][i]);
 					}
 				}
 			}
@@ -106,7 +106,7 @@ public class RegesterUserScreen : MonoBehaviour {
 	{
 		if(Application.loadedLevelName=="IntroScene")
 		{
-			string _name = FirstCharToUpper(PlayerPrefs.GetString("m_pname"));		
+			string _name = ToTitleCase(PlayerPrefs.GetString("m_pname"));		
 			
 			if(_name.Length>GameManager._obj.maxNameLength)
 			{
@@ -132,10 +132,9 @@ public class RegesterUserScreen : MonoBehaviour {
 		transform.GetComponent<RectTransform>().anchoredPosition=new Vector2(0,0);
 	}
 
-	private string FirstCharToUpper(string input)
+	private string ToTitleCase(string input)
 	{
-		string _name = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(input);
-		return _name;
+		return CultureInfo.CurrentCulture.TextInfo.ToTitleCase(input);
 	}
 
 	public void ContinueGame()
@@ -233,9 +232,9 @@ public class RegesterUserScreen : MonoBehaviour {
 		Debug.Log("m_data  :  "+score.ToString());
 		
 		
-		System.Text.ASCIIEncoding asII = new System.Text.ASCIIEncoding ();
+		System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding ();
 		System.Security.Cryptography.SHA1Managed sha1 = new System.Security.Cryptography.SHA1Managed ();
-		byte[] result = sha1.ComputeHash (asII.GetBytes (str));
+		byte[] result = sha1.ComputeHash (ascii.GetBytes (str));
 		
 		str = System.BitConverter.ToString (result).Replace ("-", string.Empty).ToLowerInvariant ();
 		

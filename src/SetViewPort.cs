@@ -7,7 +7,7 @@ public class SetViewPort : MonoBehaviour {
 	{
 		// This converts the top-right screen corner into world coordinates, giving the
 		// half-extents of the view for a centred camera.
-		GameManager._obj.SCREEN_SIZE = (Vector2)GetComponent<Camera>().ScreenToWorldPoint(new Vector2(Screen.width,Screen.height));
+		GameManager._obj.SCREEN_SIZE = GetComponent<Camera>().ScreenToWorldPoint(new Vector2(Screen.width,Screen.height));
 		 Debug.Log("GameManager._obj.SCREEN_SIZE   :  "+GameManager._obj.SCREEN_SIZE);
 		
 	}

@@ -5,7 +5,7 @@ public class StarController : MonoBehaviour {
 	
 	public int num_wickets;
 	int stars_achieved;
-	int[] tempArray;
+	int[] starThresholds;
 	public Sprite emptyStarSprite;
 	public bool b_animatedStars;
 	// Use this for initialization
@@ -14,7 +14,7 @@ public class StarController : MonoBehaviour {
 		if(b_animatedStars){ 
 			num_wickets = GameManager._obj.WICKETS_SELECTED;
 		}
-		tempArray = new int[5];
+		starThresholds = new int[5];
 		// Stars up to the achieved count are shown. The rest keep their slot but show empty
 		// sprites.
 		stars_achieved = GetStarCount();
@@ -52,34 +52,34 @@ public class StarController : MonoBehaviour {
 		// so any positive score reaches five stars.
 		if(num_wickets == 1) 
 		{
-			tempArray = GameManager._obj.WICKET_STAR_1; 
+			starThresholds = GameManager._obj.WICKET_STAR_1; 
 		}
 		else if(num_wickets == 3)
 		{
-			tempArray = GameManager._obj.WICKET_STAR_3; 
+			starThresholds = GameManager._obj.WICKET_STAR_3; 
 		}
 		else if(num_wickets == 5)
 		{
-			tempArray = GameManager._obj.WICKET_STAR_5; 
+			starThresholds = GameManager._obj.WICKET_STAR_5; 
 		}
 			
-		int tempStarScore = 1;  
+		int starCount = 1;  
 		// The thresholds are expected to rise. The last one met sets the count, e.g. with
 		// thresholds {10,20,30,40,50} and a score of 35 the result is 3.
 		for(int i=0;i<5;i++){ 
-			if(total_score >= tempArray[i])
+			if(total_score >= starThresholds[i])
 				{ 
-			tempStarScore = i+1;
+			starCount = i+1;
 				}
 		} 
-		if(tempStarScore > 5)
-		tempStarScore = 5; 
+		if(starCount > 5)
+		starCount = 5; 
 		// A score of zero gives no stars, even when the first threshold is 0.
 		if(total_score == 0)
-			tempStarScore = 0; 
+			starCount = 0; 
 		
 		
-		Debug.Log("num_wickets  :  "+num_wickets+"   stars   :  "+tempStarScore);
-		return tempStarScore;
+		Debug.Log("num_wickets  :  "+num_wickets+"   stars   :  "+starCount);
+		return starCount;
 	}
 }
